@@ -6,21 +6,18 @@ namespace SeedWizard
     using System.Linq;
     using System.Windows.Forms;
     using WelmeVio;
-    using WelmeVio.BA.Activities.Controls;
     using WelmeVio.BA.BackupDestinations;
     using WelmeVio.BA.BackupJobs;
     using WelmeVio.BA.BackupReporting;
     using WelmeVio.BA.BackupSchemes;
     using WelmeVio.BA.CloudCity.Destinations;
     using WelmeVio.BA.Daemons.Core;
-    using WelmeVio.BA.Help.Keys;
     using WelmeVio.BA.Images;
     using WelmeVio.BA.Poller;
     using WelmeVio.Diagnostics;
     using WelmeVio.Functional;
     using WelmeVio.Globalization;
     using WelmeVio.Help;
-    using WelmeVio.Logging;
     using WelmeVio.Text;
     using WelmeVio.Windows.Forms.Wizard;
     using Activity = WelmeVio.Activities.Activity;
@@ -65,7 +62,7 @@ namespace SeedWizard
             InitializeComponent();
             LocalizedSettings.LocalizeControl(this, typeof(BackupStep));
 
-            HelpLink = HelpFactory.GetHelpDictionary().Get(WelmeVio.BA.Help.Keys.References.Main);
+            HelpLink = HelpFactory.GetHelpDictionary().Get(WelmeVio.BA.Help.Keys.References.Main.SeedingTool);
         }
 
         public void Setup(SeedWizardDataContainer dataContainer)
@@ -102,7 +99,7 @@ namespace SeedWizard
 
         public override void WizardGotFocus(WizardAction action)
         {
-            if (action == WizardAction.Next)
+            if (action == WizardAction.NextButton)
             {
                 // The key is cleared before starting, so the summary lookups and the cancel check
                 // never refer to an earlier run while a new one is requested.
@@ -124,7 +121,7 @@ namespace SeedWizard
         {
             // The key stays empty until StartBackup returns, so cancelling before a run was
             // requested sends nothing. A finished run has a summary and is not cancelled.
-            if (WizardAction.Cancel == action && !SeedingJobExecutionKey.IsNullOrEmpty() && !IsBackupCompleted())
+            if (WizardAction.CancelButton == action && !SeedingJobExecutionKey.IsNullOrEmpty() && !IsBackupCompleted())
             {
                 FlexibleBADaemonProxy.Instance.Jobs.CancelJobExecution(SeedingJobExecutionKey);
 
@@ -156,17 +153,17 @@ namespace SeedWizard
         /// </summary>
         private void UpdateWizardButtons(bool enableNavigationButtons)
         {
-            OnRequestButtonsEnable(WizardAction.Cancel);
+            OnRequestButtonsEnable(WizardAction.CancelButton);
 
             if (enableNavigationButtons)
             {
-                OnRequestButtonsEnable(WizardAction.Back);
-                OnRequestButtonsEnable(WizardAction.Next);
+                OnRequestButtonsEnable(WizardAction.BackButton);
+                OnRequestButtonsEnable(WizardAction.NextButton);
             }
             else
             {
-                OnRequestButtonsDisable(WizardAction.Back);
-                OnRequestButtonsDisable(WizardAction.Next);
+                OnRequestButtonsDisable(WizardAction.BackButton);
+                OnRequestButtonsDisable(WizardAction.NextButton);
             }
         }
 

@@ -2,23 +2,19 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using BackupAssist.Wizards.SeedingTool;
-using CortexIT.BA.CloudCity.Destinations;
-using CortexIT.BA.Daemons.Core;
-using CortexIT.BA.Images;
-using CortexIT.Globalization;
-using CortexIT.Logging;
-using CortexIT.Reporting;
-using CortexIT.Text;
-using CortexIT.Times;
-using CortexIT.Windows.Forms.Wizard;
-using CortexIT.Functional;
-using CortexIT.BA.CloudCity.Controls;
-using CortexIT.BA.Help;
-using CortexIT.Help;
-using CortexIT.BA.CloudCity.Abstract;
-using CortexIT.Cloud;
-using CortexIT.CloudDirectories;
+using BackupAssist.Wizards;
+using WelmeVio.BA.CloudCity.Destinations;
+using WelmeVio.BA.Daemons.Core;
+using WelmeVio.BA.Images;
+using WelmeVio.Globalization;
+using WelmeVio.Logging;
+using WelmeVio.Text;
+using WelmeVio.Windows.Forms.Wizard;
+using WelmeVio.Functional;
+using WelmeVio.BA.CloudCity.Controls;
+using WelmeVio.Help;
+using WelmeVio.BA.CloudCity.Abstract;
+using WelmeVio.CloudDirectories;
 
 namespace SeedWizard
 {
@@ -52,7 +48,7 @@ namespace SeedWizard
 
             this.pnlStepTitle.Visible = false;
 
-            this.HelpLink = HelpFactory.GetHelpDictionary().Get(CortexIT.BA.Help.Keys.References.Main.BackupAssist_Warm_Standby_AddIn);
+            this.HelpLink = HelpFactory.GetHelpDictionary().Get(WelmeVio.BA.Help.Keys.References.Main.BackupAssist_Warm_Standby_AddIn);
             this.enableSeedingControl.SeedingEnabledChanged += new EventHandler(checkboxEnableSeeding_CheckedChanged);
         }
 
@@ -123,7 +119,7 @@ namespace SeedWizard
             this.timerCheckIfCloudContainerIsEmpty = new System.Windows.Forms.Timer(this.components);
             this.pictureCheckingContainer = new System.Windows.Forms.PictureBox();
             this.labelCheckingContainer = new System.Windows.Forms.Label();
-            this.enableSeedingControl = new CortexIT.BA.CloudCity.Controls.EnableSeedingControl();
+            this.enableSeedingControl = new WelmeVio.BA.CloudCity.Controls.EnableSeedingControl();
             this.tableCheckContainer = new System.Windows.Forms.TableLayoutPanel();
             this.pnlStepTitle.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pictureCheckingContainer)).BeginInit();

@@ -6,16 +6,12 @@ using WelmeVio.BA.BackupJobs;
 using WelmeVio.BA.CloudCity.Destinations;
 using WelmeVio.BA.Daemons.Core;
 using WelmeVio.BA.Images;
-using WelmeVio.BA.Logging;
-using WelmeVio.BackupAssist.Diagnostics;
 using WelmeVio.Diagnostics;
 using WelmeVio.Globalization;
 using WelmeVio.Help;
 using WelmeVio.IO;
 using WelmeVio.Logging;
 using WelmeVio.Text;
-using WelmeVio.Validation;
-using WelmeVio.Windows.Forms;
 using WelmeVio.Windows.Forms.Wizard;
 
 namespace SeedWizard {
@@ -320,7 +316,7 @@ namespace SeedWizard {
         private WizardControl Wizard { get; set; }
 
         /// <summary>
-        /// Destination types other than Azure file storage and Amazon S3 all get the WebDAV text.
+        /// Destination types other than AzureRegular and AwsRegular all get the WebDAV text.
         /// Labels and checkbox are left untouched when there is no seeding data, but the buttons
         /// are always reset.
         /// </summary>
@@ -330,11 +326,11 @@ namespace SeedWizard {
 
                 if(seeding != null) {
                     var destinationType = DataContainer.Job.Destination.DestinationType;
-                    if(destinationType == WelmeVio.BA.BackupDestinations.DestinationType.AzureFileStorage) {
+                    if(destinationType == WelmeVio.BA.BackupDestinations.DestinationType.AzureRegular) {
                         labelParagraph1.Text = lsAzureParagraph1;
                         labelParagraph2.Text = lsAzureParagraph2;
                         labelParagraph3.Text = lsAzureParagraph3;
-                    } else if(destinationType == WelmeVio.BA.BackupDestinations.DestinationType.AmazonS3) {
+                    } else if(destinationType == WelmeVio.BA.BackupDestinations.DestinationType.AwsRegular) {
                         labelParagraph1.Text = lsAWSParagraph1;
                         labelParagraph2.Text = lsAWSParagraph2;
                         labelParagraph3.Text = lsAWSParagraph3;
@@ -362,13 +358,13 @@ namespace SeedWizard {
         /// Back and Next are always disabled on this step; only Finish is switched.
         /// </summary>
         private void UpdateWizardButtons(bool enableFinish) {
-            OnRequestButtonsDisable(WizardAction.PageBack);
-            OnRequestButtonsDisable(WizardAction.PageNext);
+            OnRequestButtonsDisable(WizardAction.BackButton);
+            OnRequestButtonsDisable(WizardAction.NextButton);
 
             if(enableFinish) {
-                OnRequestButtonsEnable(WizardAction.Finish);
+                OnRequestButtonsEnable(WizardAction.FinishButton);
             } else {
-                OnRequestButtonsDisable(WizardAction.Finish);
+                OnRequestButtonsDisable(WizardAction.FinishButton);
             }
         }
 
@@ -398,9 +394,9 @@ namespace SeedWizard {
         private void linkLastParagraph_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
             string helpLink = BackupAssist.Wizards.SeedingTool.helpLink_WebDAVSeeding;
             var destinationType = DataContainer.Job.Destination.DestinationType;
-            if(destinationType == WelmeVio.BA.BackupDestinations.DestinationType.AzureFileStorage) {
+            if(destinationType == WelmeVio.BA.BackupDestinations.DestinationType.AzureRegular) {
                 helpLink = BackupAssist.Wizards.SeedingTool.helpLink_AzureSeeding;
-            } else if(destinationType == WelmeVio.BA.BackupDestinations.DestinationType.AmazonS3) {
+            } else if(destinationType == WelmeVio.BA.BackupDestinations.DestinationType.AwsRegular) {
                 helpLink = BackupAssist.Wizards.SeedingTool.helpLink_AWSSeeding;
             }
             HelpFile.DisplayTopic(helpLink);

@@ -1,5 +1,4 @@
 using WelmeVio.BA.BackupJobs;
-using WelmeVio.BA.CloudCity.Destinations;
 using WelmeVio.BA.Daemons.Core;
 using WelmeVio.BackupAssist;
 using WelmeVio.BackupAssist.Diagnostics.UI;
@@ -18,6 +17,32 @@ namespace SeedWizard {
 
         public Program(string[] args) {
             this.Args = args;
+        }
+
+        /// <summary>
+        /// One instance at a time, and only while the backup service is available.
+        /// </summary>
+        [STAThread]
+        static void Main(string[] args) {
+            string name = BackupAssist.Wizards.SeedingTool.lsName;
+            bool createdNew;
+            using(var mutex = new System.Threading.Mutex(true, "SeedWizard", out createdNew)) {
+                if(!createdNew) {
+                    MessageBox.Show(null, string.Format(SeedWizardForm.lsAnotherInstanceRunning, name), name, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+
+                try {
+                    if(!ServicesAreAvailable()) {
+                        MessageBox.Show(null, string.Format(SeedWizardForm.lsBAServiceRequired, name), name, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return;
+                    }
+
+                    new Program(args).Run();
+                } finally {
+                    mutex.ReleaseMutex();
+                }
+            }
         }
 
         /// <summary>

@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 
 using WelmeVio.Windows.Forms.Wizard;
-using WelmeVio.Collections;
-using WelmeVio.Globalization;
 
 namespace SeedWizard {
     public partial class SeedWizardControl : WizardControlWithHeader {

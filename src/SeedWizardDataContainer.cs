@@ -1,4 +1,3 @@
-using BackupAssist;
 using WelmeVio.BA.BackupJobs;
 
 namespace SeedWizard {
