@@ -73,6 +73,10 @@ namespace WelmeVio.Windows.Forms.Wizard {
 
         internal WizardControl Owner { get; set; }
 
+        internal void HideTitle() {
+            pnlStepTitle.Visible = false;
+        }
+
         public virtual bool QueryMoveNext() {
             return true;
         }
@@ -346,7 +350,11 @@ namespace WelmeVio.Windows.Forms.Wizard {
             form.CancelButton = btnCancel;
         }
 
+        /// <summary>
+        /// The header shows the step's heading, so the step's own title panel is hidden.
+        /// </summary>
         protected override void OnStepShown() {
+            CurrentStep.HideTitle();
             labelHeading.Text = CurrentStep.Heading;
             labelDescription.Text = CurrentStep.Description;
             labelStepNumber.Text = "Step {0} of {1}".FormatWith(CurrentStepIndex + 1, StepCount);
