@@ -1,7 +1,10 @@
 using System;
 using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
+using WelmeVio;
 using Xunit;
 
 namespace SeedWizard.Tests {
@@ -60,6 +63,20 @@ namespace SeedWizard.Tests {
                 Assert.Equal("Job nope is not found.", Wizard.Dialogs[2]);
                 Assert.Equal("Seeding Tool requires BackupAssistService to be running.", Wizard.Dialogs[3]);
                 Assert.Equal("Another instance of Seeding Tool is running.", Wizard.Dialogs[4]);
+            });
+        }
+
+        [Fact]
+        public void CrashesAreLoggedAndOnlyUnknownOnesOpenThePopup() {
+            Wizard.Run(() => {
+                var program = new Program(new[] { "azure-job" });
+                MethodInfo handle = typeof(Program).GetMethod("HandleException", BindingFlags.NonPublic | BindingFlags.Instance);
+                foreach(string message in new[] { "Object is currently in use elsewhere.", "A generic error occurred in GDI+.", "Error creating window handle.", "Something else broke." }) {
+                    handle.Invoke(program, new object[] { ExceptionCatchMethod.ThreadException, "UI thread exception", new InvalidOperationException(message) });
+                }
+
+                Assert.Equal(new[] { "ExceptionPopup" }, Wizard.Dialogs);
+                Assert.Equal(4, Regex.Matches(Wizard.Log(), "possible exception being handled").Count);
             });
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -27,6 +28,25 @@ namespace SeedWizard.Tests {
 
         public static string Root { get; private set; }
 
+        /// <summary>
+        /// Windows Forms under Mono keeps to the thread that it starts on, so every test runs on
+        /// this one STA thread.
+        /// </summary>
+        private static readonly BlockingCollection<Action> UiThread = StartUiThread();
+
+        private static BlockingCollection<Action> StartUiThread() {
+            var work = new BlockingCollection<Action>();
+            var thread = new Thread(() => {
+                foreach(Action action in work.GetConsumingEnumerable()) {
+                    action();
+                }
+            });
+            thread.IsBackground = true;
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            return work;
+        }
+
         public static void Run(Action test) {
             Root = Path.Combine(Path.GetTempPath(), "seedwizard-" + Guid.NewGuid().ToString("N"));
             Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sample"), Root);
@@ -36,26 +56,27 @@ namespace SeedWizard.Tests {
             Answer = DialogResult.OK;
 
             Exception failure = null;
-            var thread = new Thread(() => {
-                try {
-                    using(var answering = new System.Windows.Forms.Timer { Interval = 100 }) {
-                        answering.Tick += (sender, e) => AnswerDialogs();
-                        answering.Start();
-                        try {
-                            test();
-                        } finally {
-                            foreach(Form form in Application.OpenForms.Cast<Form>().ToArray()) {
-                                form.Dispose();
+            using(var done = new ManualResetEventSlim()) {
+                UiThread.Add(() => {
+                    try {
+                        using(var answering = new System.Windows.Forms.Timer { Interval = 100 }) {
+                            answering.Tick += (sender, e) => AnswerDialogs();
+                            answering.Start();
+                            try {
+                                test();
+                            } finally {
+                                foreach(Form form in Application.OpenForms.Cast<Form>().ToArray()) {
+                                    form.Dispose();
+                                }
                             }
                         }
+                    } catch(Exception ex) {
+                        failure = ex;
                     }
-                } catch(Exception ex) {
-                    failure = ex;
-                }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
+                    done.Set();
+                });
+                done.Wait();
+            }
             if(failure != null) {
                 throw new TargetInvocationException(failure);
             }
@@ -157,6 +178,23 @@ namespace SeedWizard.Tests {
             Click(form, "btnNext");
             Assert.True(Shows(form, "PrepareShippmentStep"));
             return form;
+        }
+
+        /// <summary>
+        /// Clicks the link of a link label, as a user does.
+        /// </summary>
+        public static void ClickLink(Form form, string linkLabel) {
+            var link = Find<LinkLabel>(form, linkLabel);
+            typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+        }
+
+        /// <summary>
+        /// Cancels the wizard and waits until the backup run that it cancels has left its report.
+        /// </summary>
+        public static void CancelRun(Form form) {
+            Click(form, "btnCancel");
+            WaitFor(() => Directory.Exists(InRoot("reports")) && Directory.GetFiles(InRoot("reports")).Any(r => File.ReadAllText(r).Contains("Status: ")), "the report of the cancelled run");
         }
 
         private static void AnswerDialogs() {
