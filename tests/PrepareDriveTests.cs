@@ -42,12 +42,15 @@ namespace SeedWizard.Tests {
         }
 
         [Fact]
-        public void MistakesAreShownAndNextCanBeTriedAgain() {
+        public void DrivesRefreshAndMistakesAreShownUntilNextIsTriedAgain() {
             Wizard.Run(() => {
                 Form form = Wizard.ToStep2("azure-job");
                 var drives = Wizard.Find<ComboBox>(form, "comboDrives");
                 var confirmation = Wizard.Find<CheckBox>(form, "checkboxMediaOkConfirmation");
                 var next = Wizard.Find<Button>(form, "btnNext");
+                Directory.CreateDirectory(Wizard.InRoot("drives", "G"));
+                Wizard.Click(form, "buttonRefreshDrives");
+                Assert.Equal(new[] { @"E:\", @"F:\", @"G:\" }, drives.Items.Cast<object>().Select(d => d.ToString()));
 
                 Wizard.Click(form, "btnNext");
                 Assert.Equal("Please select the seeding drive.", Wizard.Dialogs.Last());
