@@ -30,7 +30,6 @@ namespace WelmeVio {
 
 namespace WelmeVio.Logging {
     public enum ErrorLevel {
-        Information,
         Warning,
         Error
     }
