@@ -222,7 +222,7 @@ namespace SeedWizard
             SeedingJobExecutionKey = executionKey;
 
             timerWaitForJobToStart.Start();
-            waitingTimeMeasurement.Start();
+            waitingTimeMeasurement.Restart();
             return true;
         }
 

@@ -226,10 +226,13 @@ namespace SeedWizard
 
         /// <summary>
         /// The 1 ms timer posts the check to the UI message loop, so the caller returns before any
-        /// cloud call starts. The tick stops the timer, so each start runs the check once.
+        /// cloud call starts. The tick stops the timer, so each start runs the check once. The last
+        /// result is cleared first, so Next stays disabled until this check finishes.
         /// </summary>
         private void InitiateContainerCheck()
         {
+            cloudContainerIsReadyForSeeding = null;
+            UpdateWizardButtons();
             this.timerCheckIfCloudContainerIsEmpty.Start();
             this.pictureCheckingContainer.Image = global::SeedWizard.Properties.Resources.wait;
             this.labelCheckingContainer.Text = lsLabelCheckingContainerText;
@@ -320,6 +323,8 @@ namespace SeedWizard
                 string error = CloudDestinationBase.GetExceptionError(ex, cloudDestination.ToString());
                 pictureCheckingContainer.Image = ResultImages.GetImage(ResultImagesType.Cancel);
                 labelCheckingContainer.Text = error;
+                // A failed check counts as not ready, so Next is enabled and runs the check again.
+                cloudContainerIsReadyForSeeding = false;
                 EventLog.AlternateLog("EnableSeedingStep", error);
             }
             finally

@@ -390,6 +390,7 @@ namespace SeedWizard {
                 return;
             }
 
+            processBitLockerWizard.Dispose();
             timerBitLockerWizardStarted.Stop();
             // The first status check after the wizard exits waits 2 s. Later checks use 250 ms.
             timerBitLockerWizardFinished_EncryptionOngoing.Interval = 2000;

@@ -34,7 +34,7 @@ namespace SeedWizard.Tests {
         }
 
         [Fact]
-        public void UnreadableContainerShowsTheError() {
+        public void UnreadableContainerShowsTheErrorAndNextChecksAgain() {
             Wizard.Run(() => {
                 File.WriteAllText(Wizard.InRoot("cloud", "aws-container"), "not a folder");
                 Form form = Wizard.Open("aws-job");
@@ -43,8 +43,12 @@ namespace SeedWizard.Tests {
                 Wizard.WaitFor(() => label.Text.StartsWith("Cannot access"), "the error");
 
                 Assert.StartsWith("Cannot access AwsRegular container 'aws-container'.", label.Text);
-                Assert.False(Wizard.Find<Button>(form, "btnNext").Enabled);
                 Assert.Contains("EnableSeedingStep: Cannot access", Wizard.Log());
+
+                File.Delete(Wizard.InRoot("cloud", "aws-container"));
+                Assert.True(Wizard.Find<Button>(form, "btnNext").Enabled);
+                Wizard.Click(form, "btnNext");
+                Wizard.WaitFor(() => Wizard.Shows(form, "PrepareDriveStep"), "step 2");
             });
         }
     }
