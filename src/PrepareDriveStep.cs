@@ -498,10 +498,10 @@ namespace SeedWizard {
             // HelpLink is the fallback for destination types other than AzureRegular and
             // AwsRegular.
             var url = HelpLink;
-            CloudDestinationBase azureCloudDestination = DataContainer.GetCloudDestination();
-            if (azureCloudDestination.DestinationType == DestinationType.AzureRegular) {
+            CloudDestinationBase cloudDestination = DataContainer.GetCloudDestination();
+            if (cloudDestination.DestinationType == DestinationType.AzureRegular) {
                 url = SeedingTool.urlDriveHardwareRequirements_Azure;
-            } else if (azureCloudDestination.DestinationType == DestinationType.AwsRegular) {
+            } else if (cloudDestination.DestinationType == DestinationType.AwsRegular) {
                 url = SeedingTool.urlDriveHardwareRequirements_AWS;
             }
 
