@@ -49,7 +49,7 @@ namespace SeedWizard
             this.pnlStepTitle.Visible = false;
 
             this.HelpLink = HelpFactory.GetHelpDictionary().Get(WelmeVio.BA.Help.Keys.References.Main.BackupAssist_Warm_Standby_AddIn);
-            this.enableSeedingControl.SeedingEnabledChanged += new EventHandler(checkboxEnableSeeding_CheckedChanged);
+            this.enableSeedingControl.SeedingEnabledChanged += new EventHandler(enableSeedingControl_SeedingEnabledChanged);
         }
 
         /// <summary>
@@ -239,7 +239,7 @@ namespace SeedWizard
             this.tableCheckContainer.Visible = true;
         }
 
-        private void checkboxEnableSeeding_CheckedChanged(object sender, EventArgs e)
+        private void enableSeedingControl_SeedingEnabledChanged(object sender, EventArgs e)
         {
             UpdateWizardButtons();
             SaveSettings();
