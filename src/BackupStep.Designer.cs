@@ -63,7 +63,7 @@ namespace SeedWizard
             // timerWaitForJobToStart
             // 
             this.timerWaitForJobToStart.Interval = 250;
-            this.timerWaitForJobToStart.Tick += new System.EventHandler(this.timerWaitingForJobToStart_Tick);
+            this.timerWaitForJobToStart.Tick += new System.EventHandler(this.timerWaitForJobToStart_Tick);
             // 
             // panelReport
             // 

@@ -251,7 +251,7 @@ namespace SeedWizard
             return null;
         }
 
-        private void timerWaitingForJobToStart_Tick(object sender, EventArgs e)
+        private void timerWaitForJobToStart_Tick(object sender, EventArgs e)
         {
             // Each tick stops its timer and restarts it only while still waiting, so ticks never
             // overlap and at most one of the two timers runs at a time.
